@@ -108,6 +108,24 @@ namespace FnUpdateManagerCom
         /// </summary>
         [DispId(24), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern bool foAddPrivateCheckFileGroup([In, MarshalAs(UnmanagedType.BStr)] string bstrFileGroupName);
+        /// <summary>
+        /// The runtime routes these accessors through the event provider named by
+        /// _IFileUpdateObjectEvents_Event, which advises a sink on the component's connection point.
+        /// </summary>
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foCanceledByTheUserEventHandler foCanceledByTheUser;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foDownloadCompleteEventHandler foDownloadComplete;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foDownloadErrorEventHandler foDownloadError;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foDownloadStatusEventHandler foDownloadStatus;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foInstallCompleteEventHandler foInstallComplete;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foInstallErrorEventHandler foInstallError;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IFileUpdateObjectEvents_foInstallStatusEventHandler foInstallStatus;
     }
 
 }

@@ -166,4 +166,53 @@ namespace FnUpdateManagerCom
     
     [ComVisibleAttribute(false)]
     public delegate void _IFileUpdateObjectEvents_foInstallCompleteEventHandler();
+    
+    [ComVisibleAttribute(false)]
+    public delegate void _IFileUpdateObjectEvents_foDownloadErrorEventHandler([InAttribute()] [MarshalAs(UnmanagedType.BStr)] string bstrMessage);
+    
+    [ComVisibleAttribute(false)]
+    public delegate void _IFileUpdateObjectEvents_foDownloadStatusEventHandler([InAttribute()] [MarshalAs(UnmanagedType.BStr)] string bstrFileName, [InAttribute()] uint ulCurrentProgress, [InAttribute()] uint ulMaxProgress, [InAttribute()] uint ulDownloadedFileCount, [InAttribute()] uint ulTotalFileCount, [InAttribute()] [MarshalAs(UnmanagedType.BStr)] string bstrDownloadedSize, [InAttribute()] [MarshalAs(UnmanagedType.BStr)] string bstrTotalSize);
+    
+    [ComVisibleAttribute(false)]
+    public delegate void _IFileUpdateObjectEvents_foInstallErrorEventHandler([InAttribute()] [MarshalAs(UnmanagedType.BStr)] string bstrMessage);
+    
+    [ComVisibleAttribute(false)]
+    public delegate void _IFileUpdateObjectEvents_foInstallStatusEventHandler([InAttribute()] [MarshalAs(UnmanagedType.BStr)] string bstrFileName, [InAttribute()] ushort usInstalledCount, [InAttribute()] ushort usTotalCount);
+    
+    /// <summary>
+    /// Managed view of the _IFileUpdateObjectEvents source interface. ComEventInterface names the
+    /// provider the runtime creates on the first subscription; 16 hides the interface from type
+    /// library browsers.
+    /// </summary>
+    [ComEventInterfaceAttribute(typeof(_IFileUpdateObjectEvents), typeof(_IFileUpdateObjectEvents_EventProvider))]
+    [TypeLibTypeAttribute(((short)(16)))]
+    [ComVisibleAttribute(false)]
+    public interface _IFileUpdateObjectEvents_Event
+    {
+        
+        event _IFileUpdateObjectEvents_foCanceledByTheUserEventHandler foCanceledByTheUser;
+        
+        event _IFileUpdateObjectEvents_foDownloadCompleteEventHandler foDownloadComplete;
+        
+        event _IFileUpdateObjectEvents_foDownloadErrorEventHandler foDownloadError;
+        
+        event _IFileUpdateObjectEvents_foDownloadStatusEventHandler foDownloadStatus;
+        
+        event _IFileUpdateObjectEvents_foInstallCompleteEventHandler foInstallComplete;
+        
+        event _IFileUpdateObjectEvents_foInstallErrorEventHandler foInstallError;
+        
+        event _IFileUpdateObjectEvents_foInstallStatusEventHandler foInstallStatus;
+    }
+    
+    /// <summary>
+    /// Shares the GUID of IFileUpdateObject. CoClass lets "new CFileUpdateObject()" create
+    /// CFileUpdateObjectClass, and the result carries both the methods and the events.
+    /// </summary>
+    [GuidAttribute("E37E1A42-B362-4F87-9F9E-A0E203D63258")]
+    [ComImportAttribute()]
+    [CoClassAttribute(typeof(CFileUpdateObjectClass))]
+    public interface CFileUpdateObject : IFileUpdateObject, _IFileUpdateObjectEvents_Event
+    {
+    }
 }

@@ -542,5 +542,17 @@ namespace FnUpdateManagerCom
             return;
         }
 
+        /// <summary>
+        /// C# does not accept the add_/remove_ methods above as event accessors, so each event is
+        /// implemented explicitly and forwards to them.
+        /// </summary>
+        event _IFileUpdateObjectEvents_foCanceledByTheUserEventHandler _IFileUpdateObjectEvents_Event.foCanceledByTheUser { add { add_foCanceledByTheUser(value); } remove { remove_foCanceledByTheUser(value); } }
+        event _IFileUpdateObjectEvents_foDownloadCompleteEventHandler _IFileUpdateObjectEvents_Event.foDownloadComplete { add { add_foDownloadComplete(value); } remove { remove_foDownloadComplete(value); } }
+        event _IFileUpdateObjectEvents_foDownloadErrorEventHandler _IFileUpdateObjectEvents_Event.foDownloadError { add { add_foDownloadError(value); } remove { remove_foDownloadError(value); } }
+        event _IFileUpdateObjectEvents_foDownloadStatusEventHandler _IFileUpdateObjectEvents_Event.foDownloadStatus { add { add_foDownloadStatus(value); } remove { remove_foDownloadStatus(value); } }
+        event _IFileUpdateObjectEvents_foInstallCompleteEventHandler _IFileUpdateObjectEvents_Event.foInstallComplete { add { add_foInstallComplete(value); } remove { remove_foInstallComplete(value); } }
+        event _IFileUpdateObjectEvents_foInstallErrorEventHandler _IFileUpdateObjectEvents_Event.foInstallError { add { add_foInstallError(value); } remove { remove_foInstallError(value); } }
+        event _IFileUpdateObjectEvents_foInstallStatusEventHandler _IFileUpdateObjectEvents_Event.foInstallStatus { add { add_foInstallStatus(value); } remove { remove_foInstallStatus(value); } }
+
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Data;
-using Melralia.ERPiU.Top.Error;
 
 namespace Melralia.ERPiU.DDMS
 {

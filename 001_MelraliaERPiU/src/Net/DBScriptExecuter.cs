@@ -9,6 +9,11 @@ namespace Melralia.ERPiU.Net
 {
     #region -> Delegate & EventArgs
 
+    delegate void ScriptRunProgressChangedEventHandler(object sender, ScriptRunProgressChangedEventArgs e);
+    delegate void ScriptRunErrorEventHandler(object sender, ScriptRunErrorEventArgs e);
+    delegate void ScriptRunCompleteEventHandler(object sender, ScriptRunCompleteArgs e);
+    delegate void ScriptRunProgressChangingEventHandler(object sender, ScriptRunProgressChangingEventArgs e);
+
     #region -> Script Run Event Args
 
     class ScriptRunProgressChangedEventArgs : EventArgs

@@ -93,7 +93,7 @@ namespace Melralia.ERPiU.Net
             // must check DialogResult. Index 0 maps to MSSQL and every other index, including -1
             // when nothing is selected, maps to Oracle. This depends on the item order "MSSQL",
             // "ORACLE" set in InitializeComponent.
-            DBType = (_cbDB.SelectedIndex == 0 ? ERPUDBType.ERPUDBTypeMssql : ERPUDBType.ERPUDBTypeOracle);
+            DBType = (_cbDB.SelectedIndex == 0 ? ERPUDBType.MSSQL : ERPUDBType.ORACLE);
             DBServer = _txtDBServer.Text;
             DBID = _txtID.Text;
             DBPassword = _txtPwd.Text;

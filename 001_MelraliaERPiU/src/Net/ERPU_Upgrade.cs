@@ -56,7 +56,7 @@ namespace Melralia.ERPiU.Net
                 InitializeComponent();
 
                 _updater = new ERPUUpdateService();
-                _updater.Url = "http://updates.example/ERPUUpdate2/ERPUUpdateService.asmx";
+                _updater.Url = System.Configuration.ConfigurationManager.AppSettings["ERPUUpdateServiceUrl"] ?? "http://updates.example/ERPUUpdate2/ERPUUpdateService.asmx";
                 _updater.SetUpdaterLogCompleted += new SetUpdaterLogCompletedEventHandler(OnSetUpdaterLogCompleted);
 
                 Common.Log = this;

@@ -12,11 +12,12 @@ namespace Melralia.China.Client.U1
     public class ApiClient
     {
         /// <summary>
-        /// Host and port used by every request this class builds.
+        /// Host and port used by every request this class builds: the calling program's
+        /// appSettings "CertifyServerInfo", else "203.0.113.10:9902".
         /// </summary>
         public static string CertifyServerInfo
         {
-            get { return "203.0.113.10:9902"; }
+            get { return System.Configuration.ConfigurationManager.AppSettings["CertifyServerInfo"] ?? "203.0.113.10:9902"; }
         }
 
         /// <summary>

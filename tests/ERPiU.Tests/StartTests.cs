@@ -1,0 +1,40 @@
+using System;
+using System.Windows.Forms;
+using Melralia.ERPiU.Log;
+using Melralia.ERPiU.Net;
+using Xunit;
+
+namespace ERPiU.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void Start_OpensMainAndTraceWindow_ShowsLicenceRefusal_SendsStartEvent()
+        {
+            SettingVariable s = TestEnv.ResetSettings();
+            s.CertificateCode = "1234567890";
+            ERPU_Upgrade form = Forms.OpenMain();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Assert.Equal("ERPiU Upgrade", form.Text);
+                    Assert.True(Ui.Get<TraceWindow>(form, "_traceWindow").Visible);
+                    Assert.Equal("02:00", s.TIME);
+                    Assert.Equal(DDMSInfoMessage("NONE"), Ui.Get<ToolStripStatusLabel>(form, "_tsMessage").Text);
+                });
+                Assert.Contains("InsertReadyLog", TestEnv.Update.Record);
+                Assert.Contains("UpdateServerInfo", TestEnv.Update.Record);
+            }
+            finally
+            {
+                Forms.Close(form);
+            }
+        }
+
+        static string DDMSInfoMessage(string code)
+        {
+            return (string)typeof(ERPU_Upgrade).Assembly.GetType("Melralia.ERPiU.DDMS.DDMSInfo").GetMethod("GetErrorMessage").Invoke(null, new object[] { code });
+        }
+    }
+}
