@@ -59,11 +59,10 @@ namespace Melralia.ERPiU.Net
         }
 
         /// <summary>
-        /// 폼이 닫혀질때 호출된다. 프록시 사용으로 확인하면 주소와 포트(1~65535)가 있어야 닫힌다.
+        /// 폼이 닫혀질때 호출된다. 프록시 사용으로 확인하면 주소와 포트가 있어야 닫힌다.
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
-            int port;
             if (DialogResult == DialogResult.OK && _ckUseProxy.Checked)
             {
                 if (_txtProxyIP.Text.Trim() == string.Empty)
@@ -71,9 +70,8 @@ namespace Melralia.ERPiU.Net
                     _txtProxyIP.Focus();
                     e.Cancel = true;
                 }
-                else if (!int.TryParse(_txtProxyPort.Text.Trim(), out port) || port < 1 || port > 65535)
+                else if (_txtProxyPort.Text.Trim() == string.Empty)
                 {
-                    // The main form passes the port to int.Parse and WebProxy.
                     _txtProxyPort.Focus();
                     e.Cancel = true;
                 }
