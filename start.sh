@@ -38,6 +38,8 @@ if not os.path.exists(setting):
     with open(setting, "w") as f:
         f.write("<Setting><UpdateServer>http://127.0.0.1:%s/ERPU</UpdateServer><DownPath>%s</DownPath></Setting>\n" % (port, os.path.join(run, "ERP-U")))
 PY
+# File.Exists does not map a relative "C:\dzdw.config" under MONO_IOMAP: give that name too.
+ln -sf "C:/dzdw.config" "$run/C:\\dzdw.config"
 csharp -e 'Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();' >/dev/null
 
 cd "$run"

@@ -9,7 +9,9 @@ namespace UpdatePatcher
     {
         static int Main(string[] args)
         {
-            string record = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdatePatcher.args.log");
+            // Started as "<folder>\UpdatePatcher.exe"; under Mono the '\' must be read as a separator.
+            string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', '/'));
+            string record = Path.Combine(folder, "UpdatePatcher.args.log");
             File.AppendAllText(record, string.Join(" ", args) + Environment.NewLine);
             return 0;
         }

@@ -98,9 +98,8 @@ namespace Melralia.ERPiU.UIUpdater
 			for (int i = 0; i < files.Length; i++)
 			{
 				FileInfo info = files[i];
-				// The stored stamps are write times, but this reads access time, so most files
-				// come out as "Update".
-				string n2 = info.LastAccessTime.ToString("yyyyMMddHHmmss");
+				// The stored stamps are write times, so the write time is compared.
+				string n2 = info.LastWriteTime.ToString("yyyyMMddHHmmss");
 
 				// Only files listed in the previous inventory are logged, so the "Add" branch
 				// below is never reached.
@@ -116,7 +115,7 @@ namespace Melralia.ERPiU.UIUpdater
 				XmlNode nT = doc.CreateNode(XmlNodeType.Element, "Type", "");
 				if (dictionary.ContainsKey(info.Name))
 				{
-					if (oldLastWriteTime != info.LastAccessTime.ToString("yyyyMMddHHmmss"))
+					if (oldLastWriteTime != info.LastWriteTime.ToString("yyyyMMddHHmmss"))
 						nT.InnerText = "Update";
 					else
 						nT.InnerText = "None";
