@@ -78,6 +78,7 @@ namespace ERPiU.Tests
                 s.PrivateModule = "EFIS";
                 s.CertificateCode = "1234567890";
                 s.RunScript = true;
+                s.NotUseSchedule = true;
                 Ui.Run(() => Ui.Call(form, "OnSaveClick", null, EventArgs.Empty));
                 Assert.Contains("업그레이드 설정이 저장 되었습니다.", Trace(form));
                 Assert.True(File.Exists(SettingVariable.FilePath));
@@ -102,6 +103,7 @@ namespace ERPiU.Tests
                     Assert.Equal("EFIS", Ui.Get<Label>(form, "_lbPrivateMoude").Text);
                     Assert.Equal("1234567890", Ui.Get<Label>(form, "_lbCertificate").Text);
                     Assert.Equal("실행", Ui.Get<Label>(form, "_lbRunScript").Text);
+                    Assert.Equal("사용하지 않음", Ui.Get<Label>(form, "_lbSchedule").Text);
                     Assert.Equal("127.0.0.1", Ui.Get<Label>(form, "_lbDBServer").Text);
                     Assert.Equal(TestEnv.Sql.Port.ToString(), Ui.Get<Label>(form, "_lbDBPort").Text);
                     Assert.Equal(TestEnv.Update.Url + "/ERPU", Ui.Get<TextBox>(form, "_txtServerURL").Text);

@@ -207,6 +207,7 @@ namespace Melralia.ERPiU.Net
                 if (null != SettingVariable.Instance.CertificateCode && 17 == SettingVariable.Instance.CertificateCode.Length)
                 {
                     // 제품번호 입력한 경우
+                    _lstmodule.DataSource = null;
                     string errmsg = string.Empty;
                     bool outIsErr = false;
                     NSMInfo nsmInfo = Common.GetNSMModule(ref outIsErr, ref errmsg);
@@ -1278,6 +1279,7 @@ namespace Melralia.ERPiU.Net
 
             _lbCertificate.Text = SettingVariable.Instance.CertificateCode;
             _lbRunScript.Text = SettingVariable.Instance.RunScript ? "실행" : "실행하지 않음";
+            _lbSchedule.Text = SettingVariable.Instance.NotUseSchedule ? "사용하지 않음" : "사용함";
             
             _txtServerURL.Text = SettingVariable.Instance.UpdateServer;
         }
