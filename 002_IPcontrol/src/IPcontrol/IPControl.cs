@@ -177,7 +177,8 @@ namespace IPcontrol
                         DelimitNumber--;
                         if (txtLastDot > -1)
                         {
-                            digitPos = txtLength - txtLastDot;
+                            int prevDot = txtLastDot > 0 ? this.Text.LastIndexOf('.', txtLastDot - 1) : -1;
+                            digitPos = txtLastDot - prevDot - 1;
                         }
                         else
                             digitPos--;
