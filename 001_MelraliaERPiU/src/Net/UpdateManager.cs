@@ -286,7 +286,7 @@ namespace Melralia.ERPiU.Net
                         _client.DownloadFileAsync(new Uri(serverip), localip, downInfo);
                         _evtCompleted.WaitOne(); 
 
-                        _installList.Add(localip.ToLower());
+                        _installList.Add(localip);
                         
                     }
                     catch (Exception e)
