@@ -23,6 +23,7 @@ namespace ERPiU.Tests
                     Assert.Equal("02:00", s.TIME);
                     Assert.Equal(DDMSInfoMessage("NONE"), Ui.Get<ToolStripStatusLabel>(form, "_tsMessage").Text);
                 });
+                Assert.Contains("프로그램 구동됨", System.IO.File.ReadAllText(LogWriter.FilePath));
                 Assert.Contains("InsertReadyLog", TestEnv.Update.Record);
                 Assert.Contains("UpdateServerInfo", TestEnv.Update.Record);
             }
