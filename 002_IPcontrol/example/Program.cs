@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data;
 using System.IO;
 using Melralia.China.Client.U1;
@@ -11,19 +10,9 @@ namespace ApiClientExample
     /// </summary>
     internal static class Program
     {
-        /// <param name="args">args[0]: 인증 서버 host:port (생략하면 App.config 값 사용)</param>
-        private static void Main(string[] args)
+        private static void Main()
         {
-            // ApiClient reads appSettings "CertifyServerInfo"; an argument is written into this
-            // program's own .exe.config and the cached section is refreshed before the first call.
-            if (args.Length > 0)
-            {
-                Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                config.AppSettings.Settings.Remove("CertifyServerInfo");
-                config.AppSettings.Settings.Add("CertifyServerInfo", args[0]);
-                config.Save(ConfigurationSaveMode.Modified);
-                ConfigurationManager.RefreshSection("appSettings");
-            }
+            // ApiClient reads appSettings "CertifyServerInfo" from this program's App.config.
             Console.WriteLine("CertifyServerInfo: " + ApiClient.CertifyServerInfo);
 
             string[] models = { "userId", "macAddress" };

@@ -2,7 +2,8 @@
 
 Usage: python3 sqlserver_standin.py --port PORT --user USER --password PASS --db FILE.sqlite --log RECORD.log [--data DIR]
 Serves 127.0.0.1 only, one thread and one SQLite connection per TDS session, no TLS (PRELOGIN says ENCRYPT_NOT_SUP).
-Handles LOGIN7, SQL batches, RPC (sp_executesql, procedures kept as DATA/procs/NAME.sql), transaction-manager requests.
+Handles LOGIN7 (TDS 7.2 and later; Mono sends 7.4), SQL batches, RPC (sp_executesql, procedures kept as
+DATA/procs/NAME.sql), transaction-manager requests.
 T-SQL is rewritten for SQLite (TOP, IF [NOT] EXISTS, GETDATE(), @@VERSION, INFORMATION_SCHEMA, [x], N'..', dbo.).
 Every column goes back as NVARCHAR. Every statement, RPC and transaction request is appended to the --log record.
 """
@@ -232,15 +233,11 @@ class Session(socketserver.BaseRequestHandler):
     def setup(self):
         self.ver, self.psize, self.packet_id, self.txn, self.db = 0x74000004, 4096, 1, 0, None
 
-    @property
-    def v72(self):
-        return self.ver >= 0x72000000
-
     def done(self, status=0, count=0, tok=0xFD, cmd=0):
-        return bytes([tok]) + struct.pack('<HH', status, cmd) + struct.pack('<Q' if self.v72 else '<I', count)
+        return bytes([tok]) + struct.pack('<HH', status, cmd) + struct.pack('<Q', count)
 
     def error(self, msg, num=50000, cls=16, proc=''):
-        body = struct.pack('<iBB', num, 1, cls) + usvar(msg) + bvar('STANDIN') + bvar(proc) + struct.pack('<i' if self.v72 else '<H', 1)
+        body = struct.pack('<iBB', num, 1, cls) + usvar(msg) + bvar('STANDIN') + bvar(proc) + struct.pack('<i', 1)
         return b'\xAA' + struct.pack('<H', len(body)) + body
 
     # -------- packets
@@ -321,8 +318,6 @@ class Session(socketserver.BaseRequestHandler):
 
     def login(self, d):
         ver, psize = struct.unpack_from('<II', d, 4)
-        if (ver >> 24) < 0x70 <= (ver & 0xFF):  # some clients put the version the other way round
-            ver = int.from_bytes(ver.to_bytes(4, 'little'), 'big')
         self.ver = ver
 
         def field(i):
@@ -347,7 +342,7 @@ class Session(socketserver.BaseRequestHandler):
 
     # -------- requests
     def skip_headers(self, d):
-        return struct.unpack_from('<I', d, 0)[0] if self.v72 else 0
+        return struct.unpack_from('<I', d, 0)[0]
 
     def batch(self, d, out):
         self.run(d[self.skip_headers(d):].decode('utf-16-le'), Params(), out, 0xFD)
@@ -379,7 +374,7 @@ class Session(socketserver.BaseRequestHandler):
         while p < len(d):
             n = struct.unpack_from('<H', d, p)[0]
             if n == 0xFFFF:
-                name, p = {10: 'sp_executesql', 15: 'sp_reset_connection'}.get(struct.unpack_from('<H', d, p + 2)[0], 'proc#%d' % d[p + 2]), p + 4
+                name, p = {10: 'sp_executesql'}.get(struct.unpack_from('<H', d, p + 2)[0], 'proc#%d' % d[p + 2]), p + 4
             else:
                 name, p = d[p + 2:p + 2 + 2 * n].decode('utf-16-le'), p + 2 + 2 * n
             params, p = [], p + 2  # skip option flags
@@ -394,9 +389,6 @@ class Session(socketserver.BaseRequestHandler):
         if name.lower() == 'sp_executesql':  # a parameterized statement, logged as "SQL: stmt -- @A=1 @B='x'"
             shown = ' '.join('%s=%s' % (k, show(v)) for k, v in params[2:])
             ok = self.run(params[0][1] or '', Params((k.lstrip('@').upper(), v) for k, v in params[2:]), out, 0xFF, shown=shown)
-        elif name.lower() == 'sp_reset_connection':
-            if self.db.in_transaction:
-                self.db.execute('ROLLBACK')
         else:
             log(('RPC %s %s' % (name, ' '.join('%s=%s' % (k, show(v)) for k, v in params))).rstrip())
             path = os.path.join(ARGS.data, 'procs', name + '.sql')
@@ -459,11 +451,11 @@ class Session(socketserver.BaseRequestHandler):
             cmd = {'INSERT': 0xC3, 'DELETE': 0xC4, 'UPDATE': 0xC5}.get(word, 0)  # CurCmd: SELECT (0xC1) counts are no 'records affected'
             return out.append(self.done(0x01 | (0x10 if n >= 0 else 0), max(n, 0), tok, cmd))
         rows = [[None if v is None else v.hex().upper() if isinstance(v, bytes) else str(v) for v in r] for r in cur.fetchall()]
-        big = [self.v72 and any(v is not None and len(v) > 4000 for v in col) for col in zip(*rows)] or [False] * len(cur.description)
+        big = [any(v is not None and len(v) > 4000 for v in col) for col in zip(*rows)] or [False] * len(cur.description)
         meta = b'\x81' + struct.pack('<H', len(cur.description))
         for (name, *_), plp in zip(cur.description, big):
-            meta += struct.pack('<I' if self.v72 else '<H', 0) + b'\x01\x00\xE7'  # user type, flags (nullable), NVARCHAR
-            meta += struct.pack('<H', 0xFFFF if plp else 8000) + (COLL if self.ver >= 0x71000000 else b'') + bvar(name)
+            meta += struct.pack('<I', 0) + b'\x01\x00\xE7'  # user type, flags (nullable), NVARCHAR
+            meta += struct.pack('<H', 0xFFFF if plp else 8000) + COLL + bvar(name)
         out.append(meta)
         for r in rows:
             row = b'\xD1'
@@ -473,7 +465,7 @@ class Session(socketserver.BaseRequestHandler):
                     row += b'\xFF' * (8 if plp else 2)
                 elif plp:  # NVARCHAR(MAX): total length, one chunk, terminator
                     row += struct.pack('<Q', len(b)) + (struct.pack('<I', len(b)) + b if b else b'') + b'\0\0\0\0'
-                else:  # NVARCHAR(4000); before TDS 7.2 longer values are cut to 4000 characters
+                else:  # NVARCHAR(4000)
                     row += struct.pack('<H', min(len(b), 8000)) + b[:8000]
             out.append(row)
         out.append(self.done(0x11, len(rows), tok, 0xC1))

@@ -56,8 +56,7 @@ class Handler(BaseHTTPRequestHandler):
         self.send_header("Content-Type", ctype)
         self.send_header("Content-Length", str(len(body)))
         self.end_headers()
-        if self.command != "HEAD":
-            self.wfile.write(body)
+        self.wfile.write(body)
 
     def body(self):
         n = int(self.headers.get("Content-Length") or 0)
@@ -90,8 +89,6 @@ class Handler(BaseHTTPRequestHandler):
                 z.write(p[:-4], os.path.basename(p[:-4]))
             return self.send(200, buf.getvalue(), "application/zip")
         self.send(404, "not found: %s\n" % path, "text/plain; charset=utf-8")
-
-    do_HEAD = do_GET
 
     # ---- POST: SOAP web service, certify API -----------------------------
     def do_POST(self):
@@ -146,13 +143,6 @@ class Handler(BaseHTTPRequestHandler):
                 with open(p, encoding="utf-8-sig") as f:
                     lines = [l.strip() for l in f if l.strip()]
             return "".join("<string>%s</string>" % escape(l) for l in lines)
-        if method == "GetFileList":
-            p = self.local("service/FileList/%s.xml" % (args.get("module") or
-                                                        next(iter(args.values()), "") or ""))
-            if not p or not os.path.isfile(p):
-                return None  # element omitted -> client sees null
-            with open(p, encoding="utf-8-sig") as f:
-                return escape(f.read())
         raise Fault("Server did not recognize the value of HTTP Header SOAPAction: %s." % method)
 
 

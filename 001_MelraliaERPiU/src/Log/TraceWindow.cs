@@ -11,6 +11,7 @@ namespace Melralia.ERPiU.Log
     {
         private RichTextBox _txtLog;
         private TraceWriter _writer;
+        private System.ComponentModel.IContainer components = null;
 
         public TraceWindow()
         {
@@ -36,6 +37,25 @@ namespace Melralia.ERPiU.Log
             base.OnFormClosing(e);
         }
 
+        #region Windows Form Designer
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
         private void InitializeComponent()
         {
             this._txtLog = new System.Windows.Forms.RichTextBox();
@@ -58,7 +78,12 @@ namespace Melralia.ERPiU.Log
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "TraceWindow";
             this.ResumeLayout(false);
+
         }
+
+        #endregion
+
+        #endregion
     }
 
     /// <summary>

@@ -1,11 +1,11 @@
 using System;
 
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace Melralia.ERPiU.Net
@@ -243,15 +243,28 @@ namespace Melralia.ERPiU.Net
         /// </summary>
         protected void RunScripts(string prefix, Regex batchSplitter)
         {
-            int updated = 0, errors = 0, index = 0;
+            int updated = 0;
+            int errors = 0;
+            int index = 0;
             string dir = SettingVariable.Instance.PATCHPATH;
-            string[] files = string.IsNullOrEmpty(dir) || !Directory.Exists(dir) ? new string[0] : Directory.GetFiles(dir)
-                .Where(f => Path.GetFileName(f).StartsWith(prefix, StringComparison.OrdinalIgnoreCase) && f.EndsWith(".sql", StringComparison.OrdinalIgnoreCase))
-                .OrderBy(f => Path.GetFileName(f), StringComparer.Ordinal).ToArray();
 
-            foreach (string path in files)
+            List<string> names = new List<string>();
+            if (!string.IsNullOrEmpty(dir) && Directory.Exists(dir))
             {
-                string fileName = Path.GetFileName(path), name = Path.GetFileNameWithoutExtension(path);
+                foreach (string path in Directory.GetFiles(dir))
+                {
+                    string fileName = Path.GetFileName(path);
+                    if (fileName.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)
+                        && fileName.EndsWith(".sql", StringComparison.OrdinalIgnoreCase))
+                        names.Add(fileName);
+                }
+            }
+            string[] files = names.ToArray();
+            Array.Sort(files, StringComparer.Ordinal);
+
+            foreach (string fileName in files)
+            {
+                string name = Path.GetFileNameWithoutExtension(fileName);
                 this.OnScriptRunProgressChanging(new ScriptRunProgressChangingEventArgs(++index, fileName));
 
                 int count = 0;
@@ -259,19 +272,21 @@ namespace Melralia.ERPiU.Net
                 bool run = true;
                 try
                 {
-                    string text = File.ReadAllText(path);
+                    string text = File.ReadAllText(Path.Combine(dir, fileName));
                     run = this.CheckVersion(text);
                     if (run)
                     {
-                        string[] batches = batchSplitter.Split(text).Select(b => b.Trim()).Where(b => b.Length > 0).ToArray();
                         using (DbConnection connection = this.CreateConnection())
                         {
                             connection.Open();
                             DbTransaction transaction = connection.BeginTransaction();
                             try
                             {
-                                foreach (string batch in batches)
+                                foreach (string part in batchSplitter.Split(text))
                                 {
+                                    string batch = part.Trim();
+                                    if (batch.Length == 0) continue;
+
                                     count++;
                                     DbCommand command = connection.CreateCommand();
                                     command.Transaction = transaction;
@@ -283,25 +298,35 @@ namespace Melralia.ERPiU.Net
                             }
                             catch
                             {
-                                try { transaction.Rollback(); } catch { }
+                                try
+                                {
+                                    transaction.Rollback();
+                                }
+                                catch
+                                {
+                                }
                                 throw;
                             }
                         }
                     }
                 }
-                catch (Exception exception) { error = exception; }
+                catch (Exception exception)
+                {
+                    error = exception;
+                }
 
                 if (run)
                 {
                     // 날짜는 따옴표 없이 SQL 에 들어가므로 숫자만 (yyyyMMdd)
                     string date = DateTime.Today.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                     Match m = Regex.Match(fileName, @"_(?<MODULE>\w{2})_\w\.sql$", RegexOptions.IgnoreCase);
+                    string module = m.Success ? m.Groups["MODULE"].Value : string.Empty;
                     if (error == null)
                     {
                         updated++;
                         this.UpdateUG_UPINFO(fileName);
                     }
-                    this.InsertUG_DB_CHK(name, date, count.ToString(CultureInfo.InvariantCulture), error != null, m.Success ? m.Groups["MODULE"].Value : string.Empty);
+                    this.InsertUG_DB_CHK(name, date, count.ToString(CultureInfo.InvariantCulture), error != null, module);
                     if (error != null)
                     {
                         this.InsertUG_DB_CHK_RMK(name, count, date, error.Message, "D");
