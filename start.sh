@@ -9,7 +9,7 @@ run="$root/.run"
 SQL_PORT=${SQL_PORT:-14330}
 UPDATE_PORT=${UPDATE_PORT:-8090}
 DB_PASSWORD=${DB_PASSWORD:-erpiu}
-mkdir -p "$run/ERP-U" "$run/C:"
+mkdir -p "$run/ERP-U" "$run/C:" "$run/c:"
 [ -f "$bin/ERPU_Upgrade.exe" ] || dotnet build "$root/ERPiU.sln" -nologo -v q
 
 python3 "$root/stubs/sqlserver/sqlserver_standin.py" --port "$SQL_PORT" --user sa --password "$DB_PASSWORD" \
@@ -21,8 +21,9 @@ for out in sqlserver updateserver; do
 done
 
 # What Windows and a first install would have: the update service address in the program's config,
-# the Run registry key, C:\dzdw.config (read as C:/dzdw.config under the working folder), and a
-# first settings file pointing the update server and the install folder at this machine.
+# the Run registry key, C:\dzdw.config (read as C:/dzdw.config under the working folder, and as
+# c:/dzdw.config by the UI update), and a first settings file pointing the update server and the
+# install folder at this machine.
 python3 - "$bin" "$run" "$UPDATE_PORT" <<'PY'
 import os, re, sys
 bin, run, port = sys.argv[1:]
@@ -31,8 +32,9 @@ url = "http://127.0.0.1:%s/ERPUUpdate2/ERPUUpdateService.asmx" % port
 text = re.sub(r'\s*<appSettings>.*?</appSettings>', '', open(cfg).read(), flags=re.S)
 text = text.replace("</configuration>", '  <appSettings>\n    <add key="ERPUUpdateServiceUrl" value="%s" />\n  </appSettings>\n</configuration>' % url)
 open(cfg, "w").write(text)
-with open(os.path.join(run, "C:", "dzdw.config"), "w") as f:
-    f.write('<configuration><appSettings><add key="AppPath" value="%s"/></appSettings></configuration>\n' % os.path.join(run, "ERP-U"))
+for drive in ("C:", "c:"):
+    with open(os.path.join(run, drive, "dzdw.config"), "w") as f:
+        f.write('<configuration><appSettings><add key="AppPath" value="%s"/></appSettings></configuration>\n' % os.path.join(run, "ERP-U"))
 setting = os.path.join(bin, "ERPU_Upgrade.setting.xml")
 if not os.path.exists(setting):
     with open(setting, "w") as f:
