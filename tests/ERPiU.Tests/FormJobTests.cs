@@ -14,7 +14,7 @@ using Xunit;
 
 namespace ERPiU.Tests
 {
-    /// <summary>Main-form jobs 6, 7, 8, 10, 11, 13, 14 and the UI-update rules.</summary>
+    /// <summary>Main-form jobs 6, 7, 8, 10, 11, 13, 14, 24a and the UI-update rules.</summary>
     public class FormJobTests
     {
         [Fact]
@@ -231,6 +231,41 @@ namespace ERPiU.Tests
                 Forms.Close(form);
                 File.Delete(patcher);
                 File.Delete(record);
+            }
+        }
+
+        [Fact]
+        public void ServicePanel_ShowsStoppedService_PlayStartsIt_StopStopsIt()
+        {
+            string services = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "services.txt");
+            File.WriteAllText(services, "ERPU_UpgradeService Stopped\n");
+            TestEnv.ResetSettings();
+            ERPU_Upgrade form = Forms.OpenMain();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Label state = Ui.Get<Label>(form, "_lblServiceState");
+                    Button play = Ui.Get<Button>(form, "_bnServicePlay"), stop = Ui.Get<Button>(form, "_bnServiceStop");
+                    TabPage page = (TabPage)play.Parent.Parent;
+                    ((TabControl)page.Parent).SelectedTab = page;
+                    Ui.Call(form, "OnServiceTimerTick", null, EventArgs.Empty);
+                    Assert.Equal("중지됨", state.Text);
+
+                    play.PerformClick();
+                    Ui.Call(form, "OnServiceTimerTick", null, EventArgs.Empty);
+                    Assert.Equal("실행중", state.Text);
+                    Assert.Equal("ERPU_UpgradeService Running", File.ReadAllText(services).Trim());
+
+                    stop.PerformClick();
+                    Ui.Call(form, "OnServiceTimerTick", null, EventArgs.Empty);
+                    Assert.Equal("중지됨", state.Text);
+                });
+            }
+            finally
+            {
+                Forms.Close(form);
+                File.Delete(services);
             }
         }
 

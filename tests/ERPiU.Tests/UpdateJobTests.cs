@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Melralia.ERPiU.DDMS;
 using Melralia.ERPiU.Log;
 using Melralia.ERPiU.Net;
-using Melralia.ERPiU.Net.ERPUUpdater;
 using Xunit;
 
 namespace ERPiU.Tests
@@ -32,9 +31,11 @@ namespace ERPiU.Tests
                   @"Script\SQL_20261201_01_CO_A.sql|" + Day1 + "|INSERT INTO MA_COMPANY VALUES ('T3-15', 'N')",
                   @"shared\browser\deleteFile.txt|" + Day1 + "|t3old.dll");
             string down;
+            File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "services.txt"));   // no service registered
             ERPU_Upgrade f = Open("원가", out down);
             try
             {
+                int start = TestEnv.Update.Record.Length;
                 SettingVariable.Instance.RunScript = true;
                 SettingVariable.Instance.PATCHPATH = Path.Combine(down, "Script");
                 string old = Put(down, @"shared\browser\t3old.dll", "old");
@@ -47,6 +48,7 @@ namespace ERPiU.Tests
                 });
                 string dll = Path.Combine(down, "bin", "t3cost.dll");
                 Wait(() => File.Exists(dll) && Ui.Get<bool>(f, "_updateProgress"), () => TraceText(f));
+                Wait(() => TraceText(f).Contains("업데이트 저장"), () => TraceText(f));
 
                 Assert.Equal("new", File.ReadAllText(dll));
                 Assert.False(File.Exists(Path.Combine(down, "bin", "Custom.Other.dll")), "file excluded by the update service");
@@ -55,8 +57,9 @@ namespace ERPiU.Tests
                 Assert.Equal(1, Rows("MA_COMPANY WHERE CD_COMPANY = 'T3-15'"));
                 Assert.False(File.Exists(old));
                 Assert.True(File.Exists(Path.Combine(down, "shared", "browser", "NeoWeb.Resource.Info")));
-                foreach (string m in new[] { "CanMenuInsert", "InsertMenu" })
-                    Assert.Contains("\"method\": \"" + m + "\"", TestEnv.Update.Record);
+                string record = TestEnv.Update.Record.Substring(start);
+                foreach (string m in new[] { "CanMenuInsert", "InsertMenu", "SetUpdaterLog", "InsertNewUpdateLog" })
+                    Assert.Contains("\"method\": \"" + m + "\"", record);
             }
             finally { Forms.Close(f); }
         }
@@ -156,10 +159,6 @@ namespace ERPiU.Tests
                 foreach (string m in new[] { "UpdateServerInfo", "BringClientInfomation", "InsertServerKey", "InsertDBInfo", "InsertUpdateError" })
                     Assert.Contains("\"method\": \"" + m + "\"", record);
                 Assert.DoesNotContain("\"" + Cert + "\"", record);
-
-                // the update log, called as OnFileInstallComplete calls it (there it follows SetupWindowService, which Mono lacks)
-                Ui.Run(() => Ui.Get<ERPUUpdateService>(f, "_updater").SetUpdaterLogAsync(Cert, true, "t3", 1, "v", "", "", ""));
-                Wait(() => TraceText(f).Contains("업데이트 저장"));
             }
             finally { Forms.Close(f); }
         }
