@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using Melralia.ERPiU.Net;
 using Melralia.ERPiU.Net.ERPUUpdater;
 
@@ -14,6 +15,9 @@ namespace ERPiU.Tests
                 ERPU_Upgrade f = new ERPU_Upgrade();
                 Ui.Get<ERPUUpdateService>(f, "_updater").Url = TestEnv.Update.Url + "/ERPUUpdate2/ERPUUpdateService.asmx";
                 f.Show();
+                // The 1-second main timer runs the scheduled jobs (GetModule at :00:00, :10, :30, :50);
+                // the scheduled-run test drives its tick itself.
+                Ui.Get<Timer>(f, "_mainTimer").Stop();
                 return f;
             });
         }

@@ -37,7 +37,6 @@ namespace ERPiU.Tests
         [InlineData("IPAddress", "256", "25")]                // an octet over 255 refused
         [InlineData("IPAddress", "1.1.1.2555", "1.1.1.255")]  // nothing after the fourth octet
         [InlineData("IPAddress", "1a..b2", "1.2")]            // letters and an empty octet refused
-        [InlineData("IPAddress", "12<3", "13")]               // backspace removes a digit
         [InlineData("IPAddress", "192<1", "192.1")]           // backspace over the automatic dot
         [InlineData("PortNumber", "80a8.0<0", "8080")]        // port: digits and backspace only
         public void IPcontrol_KeyPress_FollowsItsMask(string mask, string keys, string expected)

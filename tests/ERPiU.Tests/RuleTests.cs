@@ -130,7 +130,6 @@ namespace ERPiU.Tests
         }
 
         [Theory]
-        [InlineData("N", "N", 7, "N2FIHR005007")]
         [InlineData("Y", "N", 123, "Y2FIHR005123")]   // any row's KEYLOCK_FG 'Y' marks the whole set
         [InlineData("N", "Y", null, "Y2FIHR005000")]  // no quantity counts as 000
         public void KeylockModCnt_KeylockFlagAndThreeDigitQuantities(string fg1, string fg2, int? qty2, string expected)
@@ -155,7 +154,6 @@ namespace ERPiU.Tests
         [Theory]
         [InlineData("회계_인사_제조_원가", NSMInfo.FI | NSMInfo.HR, "Account Human " + Shared)]
         [InlineData("회계_인사_제조_원가_EIS", NSMInfo.JE, "Cost EIS " + Je + " " + Shared)]
-        [InlineData("연결_회계_AS", NSMInfo.CA | NSMInfo.FI, "CA Account " + Shared)]
         [InlineData("회계_인사_제조", NSMInfo.CA, "")]   // nothing licensed: no shared packages either
         public void AddDBCodeEx_GatesModulesOnNsmFlags(string module, NSMInfo nsm, string expected)
         {

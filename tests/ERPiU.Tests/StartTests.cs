@@ -13,6 +13,8 @@ namespace ERPiU.Tests
         {
             SettingVariable s = TestEnv.ResetSettings();
             s.CertificateCode = "1234567890";
+            System.IO.File.Delete(LogWriter.FilePath);
+            int start = TestEnv.Update.Record.Length;
             ERPU_Upgrade form = Forms.OpenMain();
             try
             {
@@ -24,8 +26,9 @@ namespace ERPiU.Tests
                     Assert.Equal(DDMSInfoMessage("NONE"), Ui.Get<ToolStripStatusLabel>(form, "_tsMessage").Text);
                 });
                 Assert.Contains("프로그램 구동됨", System.IO.File.ReadAllText(LogWriter.FilePath));
-                Assert.Contains("InsertReadyLog", TestEnv.Update.Record);
-                Assert.Contains("UpdateServerInfo", TestEnv.Update.Record);
+                string record = TestEnv.Update.Record.Substring(start);
+                Assert.Contains("InsertReadyLog", record);
+                Assert.Contains("UpdateServerInfo", record);
             }
             finally
             {
