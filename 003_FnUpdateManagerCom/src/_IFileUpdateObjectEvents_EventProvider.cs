@@ -534,10 +534,27 @@ namespace FnUpdateManagerCom
         }
 
         /// <summary>
-        /// Only finalisation is suppressed; sinks that are still advised stay connected.
+        /// Every sink still advised is disconnected and the connection point released, as the
+        /// last remove does; the next add calls Init again.
         /// </summary>
         public void Dispose()
         {
+            Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    foreach (_IFileUpdateObjectEvents_SinkHelper helper in m_aEventSinkHelpers)
+                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
             return;
         }

@@ -4,7 +4,9 @@ using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;
+using FnUpdateManagerCom;
 using Melralia.China.Client.U1;
 using Xunit;
 
@@ -42,6 +44,18 @@ namespace ERPiU.Tests
         public void IPcontrol_KeyPress_FollowsItsMask(string mask, string keys, string expected)
         {
             Assert.Equal(expected, TypeKeys((IPcontrol.IPcontrol.ControlType)Enum.Parse(typeof(IPcontrol.IPcontrol.ControlType), mask), keys));
+        }
+
+        [Fact]
+        public void IPcontrol_BackspaceOverASelection_DeletesIt()
+        {
+            Assert.Equal("192.", Ui.Run(() =>
+            {
+                var box = new IPcontrol.IPcontrol(new Container()) { ControlMask = IPcontrol.IPcontrol.ControlType.IPAddress, Text = "192.168" };
+                box.Select(4, 3);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('\b') });
+                return box.Text;
+            }));
         }
 
         /// <summary>
@@ -94,6 +108,33 @@ namespace ERPiU.Tests
             Assert.Equal("b", table.Rows[1]["NAME"]);
             Assert.Equal(2, Convert.ToInt32(table.Rows[1]["QTY"]));
             Assert.Null(ApiClient.GetStream("http://127.0.0.1:1/none"));
+        }
+
+        [Fact]
+        public void FnUpdateEvents_DisposeUnadvisesEverySink()
+        {
+            Type provider = typeof(CFileUpdateObject).Assembly.GetType("FnUpdateManagerCom._IFileUpdateObjectEvents_EventProvider");
+            var point = new ConnectionPoint();
+            var events = (_IFileUpdateObjectEvents_Event)Activator.CreateInstance(provider, point);
+            events.foDownloadError += m => { };
+            events.foInstallComplete += () => { };
+            try { ((IDisposable)events).Dispose(); }
+            catch (ArgumentException) { }   // Marshal.ReleaseComObject takes only a COM object, not this one
+            Assert.Equal("1 2", string.Join(" ", point.Unadvised));
+        }
+
+        /// <summary>The component's connection point, as far as the event provider uses it.</summary>
+        class ConnectionPoint : IConnectionPointContainer, IConnectionPoint
+        {
+            public System.Collections.Generic.List<int> Unadvised = new System.Collections.Generic.List<int>();
+            int _cookie;
+            public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP) { ppCP = this; }
+            public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum) { throw new NotSupportedException(); }
+            public void Advise(object pUnkSink, out int pdwCookie) { pdwCookie = ++_cookie; }
+            public void Unadvise(int dwCookie) { Unadvised.Add(dwCookie); }
+            public void GetConnectionInterface(out Guid pIID) { throw new NotSupportedException(); }
+            public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC) { ppCPC = this; }
+            public void EnumConnections(out IEnumConnections ppEnum) { throw new NotSupportedException(); }
         }
     }
 }

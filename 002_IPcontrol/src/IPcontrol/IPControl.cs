@@ -235,12 +235,12 @@ namespace IPcontrol
             //선택된 영역이 있으면 -> 지우고 입력
             if (curLength > 0)
             {
-                // Replaces the selection with the typed key, including backspace (char 8), and
-                // puts the caret after it.
+                // Replaces the selection with the typed key and puts the caret after it; backspace
+                // (char 8) only deletes the selection.
                 txt = this.Text.Remove(curPosition, curLength);
-                this.Text = txt.Insert(curPosition, e.KeyChar.ToString());
+                this.Text = e.KeyChar == 8 ? txt : txt.Insert(curPosition, e.KeyChar.ToString());
                 e.Handled = true;
-                this.SelectionStart = curPosition + 1;
+                this.SelectionStart = e.KeyChar == 8 ? curPosition : curPosition + 1;
                 return true;
             }
 

@@ -198,13 +198,16 @@ namespace Melralia.China.Client.U1
             
             try
             {
-                HttpWebResponse response = request.GetResponse() as HttpWebResponse;
-                Stream resStream = response.GetResponseStream();
-                StreamReader streamReader = new StreamReader(resStream, Encoding.Default);
-                string hResponse = streamReader.ReadToEnd();
-                // The reply must be "True" or "False", ignoring case; any other text, an HTTP
-                // error or a network failure gives false.
-                return Convert.ToBoolean(hResponse);
+                // Disposing the response closes its stream and frees the connection for the next call.
+                using (HttpWebResponse response = request.GetResponse() as HttpWebResponse)
+                {
+                    Stream resStream = response.GetResponseStream();
+                    StreamReader streamReader = new StreamReader(resStream, Encoding.Default);
+                    string hResponse = streamReader.ReadToEnd();
+                    // The reply must be "True" or "False", ignoring case; any other text, an HTTP
+                    // error or a network failure gives false.
+                    return Convert.ToBoolean(hResponse);
+                }
             }
             catch
             {
