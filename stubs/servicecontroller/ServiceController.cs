@@ -55,11 +55,12 @@ namespace System.ServiceProcess
         }
 
         /// <summary>
-        /// 파일의 상태가 desiredStatus 가 될 때까지 기다린다.
+        /// 파일의 상태가 desiredStatus 가 될 때까지 timeout 동안 기다린다.
         /// </summary>
-        public void WaitForStatus(ServiceControllerStatus desiredStatus)
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
         {
-            while (true)
+            DateTime end = DateTime.Now + timeout;
+            while (DateTime.Now < end)
             {
                 foreach (ServiceController srvc in GetServices())
                 {
@@ -71,6 +72,7 @@ namespace System.ServiceProcess
                 }
                 Thread.Sleep(250);
             }
+            throw new TimeoutException(ServiceName + " 서비스가 " + desiredStatus + " 상태가 되지 않았습니다.");
         }
 
         public void ExecuteCommand(int command)

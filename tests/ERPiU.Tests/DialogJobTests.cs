@@ -89,6 +89,16 @@ namespace ERPiU.Tests
                              new[] { s.TIME, s.UpdateServer, s.DownPath, s.PrivateModule, s.NotUseSchedule.ToString() });
                 Assert.Equal(new[] { "04:30", "http://upgrade.test/ERPU", folder, "HANA", "사용하지 않음" },
                              Ui.Run(() => new[] { "_lbUpdateTime", "_txtServerURL", "_txtSetupPath", "_lbPrivateMoude", "_lbSchedule" }.Select(n => Text(form, n)).ToArray()));
+
+                // a stored time with a one-digit hour is shown and kept
+                s.TIME = "9:05";
+                On("UpgradeSettingForm", f =>
+                {
+                    Assert.Equal(new object[] { "09", "05" }, new[] { Ui.Get<ComboBox>(f, "_cbUpdateHour").SelectedItem, Ui.Get<ComboBox>(f, "_cbMinute").SelectedItem });
+                    Click(f, "_bnOK");
+                });
+                Do(form, "OnSetUpgradeClick");
+                Assert.Equal("09:05", s.TIME);
             });
         }
 
@@ -101,6 +111,7 @@ namespace ERPiU.Tests
                 {
                     Assert.Equal(new[] { "MSSQL", "127.0.0.1", "sa", TestEnv.DbPassword, s.DBPort },
                                  new[] { "_cbDB", "_txtDBServer", "_txtID", "_txtPwd", "_txtPort" }.Select(n => Text(f, n)).ToArray());
+                    Assert.NotEqual('\0', Ui.Get<TextBox>(f, "_txtPwd").PasswordChar);
                     foreach (string field in new[] { "_txtDBServer", "_txtID", "_txtPwd" })
                     {
                         string kept = Text(f, field);

@@ -270,7 +270,7 @@ namespace ERPiU.Tests
         }
 
         [Fact]
-        public void AssemblyInfo_ListsSubfoldersNotHidden_VersionLogMarksOnlyRewrittenFiles()
+        public void AssemblyInfo_ListsSubfoldersNotHidden_VersionLogMarksRewrittenAndNewFiles()
         {
             string app = UIUpdaterApp.Use();
             try
@@ -285,8 +285,9 @@ namespace ERPiU.Tests
                                      "#c.dll|shared/browser/sub/||20200101100000|1" },
                              File.ReadAllLines(Path.Combine(app, "shared/componentinfo/AssemblyInfo.txt")).OrderBy(l => l));
 
-                // a.dll keeps its write time (its access time differs), b.dll is rewritten.
+                // a.dll keeps its write time (its access time differs), b.dll is rewritten, d.dll is new.
                 File.SetLastWriteTime(Path.Combine(app, "shared/browser/b.dll"), t.AddDays(1));
+                UIUpdaterApp.Touch(app, @"shared\browser\d.dll", t);
                 UpdateXmlGenerator.Generator();
                 XmlDocument log = new XmlDocument();
                 log.Load(Directory.GetFiles(Path.Combine(app, "Log/VersionMng"), "*.xml").Single());
@@ -294,6 +295,7 @@ namespace ERPiU.Tests
                     .ToDictionary(n => n["Name"].InnerText, n => n["Type"].InnerText);
                 Assert.Equal("None", types["a.dll"]);
                 Assert.Equal("Update", types["b.dll"]);
+                Assert.Equal("Add", types["d.dll"]);
             }
             finally
             {

@@ -65,6 +65,30 @@ namespace ERPiU.Tests
         }
 
         [Fact]
+        public void ProgramUpdate_FileMissingOnServer_ReportsDownloadError_InstallsNothing_NextRunFree()
+        {
+            Serve("ERPU", "Trade", @"bin\t3missing.dll|" + Day1);   // listed, but no zip on the server
+            string down;
+            ERPU_Upgrade f = Open("무역", out down);
+            try
+            {
+                int start = TestEnv.Update.Record.Length;
+                Ui.Run(() =>
+                {
+                    Assert.True((bool)Ui.Call(f, "SetInfo"));
+                    UpdateManager fo = Ui.Get<UpdateManager>(f, "_fo");
+                    Ui.Call(f, "Upgrade", fo, fo.CheckUpdate(new List<string>(), true), new List<string>(), true);
+                });
+                Wait(() => TestEnv.Update.Record.Substring(start).Contains("InsertUpdateError") && Ui.Get<bool>(f, "_updateProgress"));
+
+                Assert.StartsWith("에러 : ", Ui.Run(() => Ui.Get<Control>(f, "_lbSetupInfo").Text));
+                Assert.False(File.Exists(Path.Combine(down, "bin", "t3missing.dll.zip")));
+                Assert.Equal(0, Rows("UG_DOWNFILE WHERE UG_KEY = 't3missing.dll'"));
+            }
+            finally { Forms.Close(f); }
+        }
+
+        [Fact]
         public void EmergencyUpdate_TakesTheNewerOfNormalAnd119()
         {
             Serve("ERPU", "OutsideOrder", @"bin\t3a.dll|" + Day2 + "|normal", @"bin\t3b.dll|" + Day1 + "|normal");
@@ -106,7 +130,7 @@ namespace ERPiU.Tests
                     UpdateManager fo = Ui.Get<UpdateManager>(f, "_foapply");
                     int count = fo.CheckUpdate(list, false);
                     Assert.Equal(1, count);
-                    Ui.Call(f, "Upgrade", fo, count, list, true);
+                    Ui.Call(f, "Upgrade", fo, count, list, false);
                 });
                 string dll = Path.Combine(down, "bin", "Human.Sample.dll");
                 Wait(() => File.Exists(dll) && Ui.Get<bool>(f, "_updateProgress"));
@@ -198,14 +222,16 @@ namespace ERPiU.Tests
             Serve("T3M", "T3Merge", @"bin\a.dll|" + Day2, @"bin\b.dll|" + Day1, @"bin\p.dll|" + Day1);
             Serve("T3M_119", "T3Merge", @"bin\a.dll|" + Day1, @"bin\b.dll|" + Day2, @"bin\u.dll|" + Day1);
             Serve("T3M", "T3Only", @"bin\o.dll|" + Day1);
+            Serve("T3M_119", "Upgrade", @"Upgrade\SQL_20261201120000_01_T3_A.sql|" + Day1);   // 26-character script name
             UpdateManager um = new UpdateManager(Url + "/T3M_119", TestEnv.NewFolder());
             um.AddModule("T3Merge");
             um.AddModule("T3Only");
+            um.AddModule("Upgrade");
 
-            Assert.Equal(5, um.CheckMergeUpdate(Url + "/T3M", Url + "/T3M_119"));
+            Assert.Equal(6, um.CheckMergeUpdate(Url + "/T3M", Url + "/T3M_119"));
             var info = Ui.Get<Dictionary<string, List<UpdateFileInfo>>>(um, "_xmlInfo");
             string from = string.Join(" ", info.Values.SelectMany(l => l).OrderBy(i => i.Name).Select(i => i.Name + "@" + i.ServerUrl.Substring(Url.Length + 1)));
-            Assert.Equal("a.dll@T3M b.dll@T3M_119 o.dll@T3M p.dll@T3M u.dll@T3M_119", from);
+            Assert.Equal("a.dll@T3M b.dll@T3M_119 o.dll@T3M p.dll@T3M SQL_20261201120000_01_T3_A.sql@T3M_119 u.dll@T3M_119", from);
         }
 
         // ---- helpers -------------------------------------------------------------------------------------------

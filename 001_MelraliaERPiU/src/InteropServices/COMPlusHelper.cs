@@ -55,10 +55,12 @@ namespace Melralia.ERPiU.InteropServices
             // Quoting keeps a download path with spaces as a single argument.
             ProcessStartInfo info = new ProcessStartInfo(gactusil, "-i \"" + dll + "\"");
             info.UseShellExecute = false;
-            Process cmd = new Process();
-            cmd.StartInfo = info;
-            // Returns as soon as the process starts, without waiting for it to exit.
-            cmd.Start();
+            using (Process cmd = new Process())
+            {
+                cmd.StartInfo = info;
+                // Returns as soon as the process starts, without waiting for it to exit.
+                cmd.Start();
+            }
         }
 
         public static List<string> COMPlusList

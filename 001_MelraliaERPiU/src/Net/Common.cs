@@ -107,6 +107,7 @@ namespace Melralia.ERPiU.Net
                 object registry_value = registry.GetValue("ERP-U");
                 if (registry_value != null)
                     registry.DeleteValue("ERP-U");
+                registry.Close();
 
                 GetConnectionInfo();
                 l_Check = true;
@@ -131,6 +132,7 @@ namespace Melralia.ERPiU.Net
                     "Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
                 object registry_value = registry.GetValue("ERP-U");
                 if (registry_value != null) registry.DeleteValue("ERP-U");
+                registry.Close();
 
                 GetConnectionInfoLocal(dbType, str_DBSERVER, str_DBID, str_DBPWD, str_DBPort);
                 SettingVariable.Instance.Save();
@@ -327,13 +329,13 @@ namespace Melralia.ERPiU.Net
                 if (!Directory.Exists(m_FilePath))
                     Directory.CreateDirectory(m_FilePath);
 
-                FileStream m_ExcFileStream =
-                    new FileStream(m_FilePath + "\\" + "Error.log", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                StreamWriter m_StreamWriter = new StreamWriter(m_ExcFileStream);
-                m_StreamWriter.BaseStream.Seek(0, SeekOrigin.End);
-                m_StreamWriter.WriteLine(m_LogtTime + "  " + "Error Message -> " + pstr_Message);
-                m_StreamWriter.Flush();
-                m_StreamWriter.Close();
+                using (StreamWriter m_StreamWriter = new StreamWriter(
+                    new FileStream(m_FilePath + "\\" + "Error.log", FileMode.OpenOrCreate, FileAccess.ReadWrite)))
+                {
+                    m_StreamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                    m_StreamWriter.WriteLine(m_LogtTime + "  " + "Error Message -> " + pstr_Message);
+                    m_StreamWriter.Flush();
+                }
 
                 if (m_Log != null)
                     m_Log.WriteLog(pstr_Message, System.Drawing.Color.Black, true);
@@ -362,13 +364,13 @@ namespace Melralia.ERPiU.Net
                 if (!Directory.Exists(m_FilePath))
                     Directory.CreateDirectory(m_FilePath);
 
-                FileStream m_ExcFileStream =
-                    new FileStream(m_FilePath + "\\" + "Error.log", FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                StreamWriter m_StreamWriter = new StreamWriter(m_ExcFileStream);
-                m_StreamWriter.BaseStream.Seek(0, SeekOrigin.End);
-                m_StreamWriter.WriteLine(m_LogtTime + "  " + "Error Message -> " + pstr_Message);
-                m_StreamWriter.Flush();
-                m_StreamWriter.Close();
+                using (StreamWriter m_StreamWriter = new StreamWriter(
+                    new FileStream(m_FilePath + "\\" + "Error.log", FileMode.OpenOrCreate, FileAccess.ReadWrite)))
+                {
+                    m_StreamWriter.BaseStream.Seek(0, SeekOrigin.End);
+                    m_StreamWriter.WriteLine(m_LogtTime + "  " + "Error Message -> " + pstr_Message);
+                    m_StreamWriter.Flush();
+                }
 
                 if (m_Log != null)
                     m_Log.WriteLog(title, pstr_Message, color);
@@ -394,7 +396,7 @@ namespace Melralia.ERPiU.Net
                 ZIP_FILENAME = Path + "\\" + System.DateTime.Now.ToString("yyyyMMddHH") + ".bak";
 
                 if (SettingVariable.Instance.DBTYPE == ERPUDBType.MSSQL) l_Query = "BACKUP DATABASE NEOE TO DISK='" + EscapeQuote(ZIP_FILENAME) + "' WITH INIT";
-                else Wirte_Log("오라클은 지원예정입니다.");
+                else { Wirte_Log("오라클은 지원예정입니다."); return false; }
 
                 return DACHelper.ExecuteQuery(l_Query);
             }

@@ -47,7 +47,7 @@ namespace Melralia.ERPiU.Net
                     conn.Open();
                     OracleCommand Cmd = conn.CreateCommand();
                     Cmd.CommandText = pstr_Query;
-                    return Cmd.ExecuteOracleScalar();
+                    return Cmd.ExecuteScalar();
                 }
             }
             catch (Exception ex)

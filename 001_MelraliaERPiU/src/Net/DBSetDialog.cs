@@ -224,16 +224,18 @@ namespace Melralia.ERPiU.Net
         /// </summary>
         private void OnPatchPathSelectClick(object sender, EventArgs e)
         {            
-            FolderBrowserDialog folder = new FolderBrowserDialog();
-            folder.RootFolder = Environment.SpecialFolder.MyComputer;
-            folder.SelectedPath = _txtPatchPath.Text;
-            folder.ShowNewFolderButton = true;
-            if (folder.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog folder = new FolderBrowserDialog())
             {
-                // The path changes only on OK. The text box is read-only, so this dialog is the
-                // only way to change it.
-                _txtPatchPath.Text = folder.SelectedPath;                                
-            }            
+                folder.RootFolder = Environment.SpecialFolder.MyComputer;
+                folder.SelectedPath = _txtPatchPath.Text;
+                folder.ShowNewFolderButton = true;
+                if (folder.ShowDialog() == DialogResult.OK)
+                {
+                    // The path changes only on OK. The text box is read-only, so this dialog is the
+                    // only way to change it.
+                    _txtPatchPath.Text = folder.SelectedPath;                                
+                }            
+            }
         }
 
         /// <summary>
@@ -354,6 +356,7 @@ namespace Melralia.ERPiU.Net
             // 
             this._txtPwd.Location = new System.Drawing.Point(135, 92);
             this._txtPwd.Name = "_txtPwd";
+            this._txtPwd.PasswordChar = '●';
             this._txtPwd.Size = new System.Drawing.Size(192, 21);
             this._txtPwd.TabIndex = 3;
             // 

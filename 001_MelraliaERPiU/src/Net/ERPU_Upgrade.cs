@@ -79,7 +79,7 @@ namespace Melralia.ERPiU.Net
             }
             catch(Exception ex)
             {
-                WriteLog("오류 - ERPU_Upgrade : [" + ex.Message + "] " + ex.ToString());
+                LogWriter.Writer("오류 - ERPU_Upgrade : [" + ex.Message + "] " + ex.ToString());
             }
         }
 
@@ -820,6 +820,7 @@ namespace Melralia.ERPiU.Net
             SendUpdateError("파일다운로드 에러 : " + e.Exception.Message, string.Empty, string.Empty, string.Empty);
             SetPropertyValueCallback(_pgCurrent, "Value", 0);
             SetPropertyValueCallback(_pgTotal, "Value", 0);
+            _updateProgress = true;
         }
 
         private void OnFileDownLoadComplete(object sender, EventArgs e)
@@ -1122,6 +1123,7 @@ namespace Melralia.ERPiU.Net
 
                 int iRet = User32.BroadcastSystemMessage(res, ref BSM_RECIPIENTS, MessageId, 0, 0);
                 
+                _systemShutdown = true;
                 Application.Exit();
             }
         }
@@ -2147,7 +2149,7 @@ namespace Melralia.ERPiU.Net
                 if (countTmp > 0)
                 {
                     WriteLog(string.Format("선반영 업데이트 : {0} 개", countTmp), Color.Black, true);
-                    Upgrade(_foapply, countTmp, filelist, true);
+                    Upgrade(_foapply, countTmp, filelist, false);
                 }
                 else
                 {
@@ -2221,7 +2223,7 @@ namespace Melralia.ERPiU.Net
                     if (ServiceControllerStatus.Stopped == srvc.Status || ServiceControllerStatus.Paused == srvc.Status)
                     {
                         srvc.Start();
-                        srvc.WaitForStatus(ServiceControllerStatus.Running);
+                        srvc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                         srvc.ExecuteCommand(128);
                     }
                 }
@@ -2257,7 +2259,7 @@ namespace Melralia.ERPiU.Net
                 if (null != srvc)
                 {
                     srvc.Start();
-                    srvc.WaitForStatus(ServiceControllerStatus.Running);
+                    srvc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                 }
             }
             catch (Exception ex)
@@ -2275,7 +2277,7 @@ namespace Melralia.ERPiU.Net
                 if (null != srvc)
                 {
                     srvc.Stop();
-                    srvc.WaitForStatus(ServiceControllerStatus.Stopped);
+                    srvc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                 }
             }
             catch (Exception ex)

@@ -21,6 +21,7 @@ namespace Melralia.ERPiU.Net
         int _count;
         List<string> _installList;
         WebClient _client;
+        Exception _downloadError;
         string _proxyid;
         string _proxyport;
         string _proxyip;
@@ -258,7 +259,7 @@ namespace Melralia.ERPiU.Net
                         string installRoot = Environment.GetFolderPath((Environment.SpecialFolder)info.FolderType);
                         installPath = string.Format(@"{0}\{1}", installRoot, info.Path);
                     }
-                    else if ((info.FolderType > 96 && info.FolderType < 122) || (info.FolderType > 65 && info.FolderType < 90))
+                    else if ((info.FolderType >= 97 && info.FolderType <= 122) || (info.FolderType >= 65 && info.FolderType <= 90))
                     {
                         localPath = @"FixedFolder\" + info.FolderType;
                         installPath = string.Format(@"{0}:", (char)info.FolderType);
@@ -285,6 +286,8 @@ namespace Melralia.ERPiU.Net
                     {
                         _client.DownloadFileAsync(new Uri(serverip), localip, downInfo);
                         _evtCompleted.WaitOne(); 
+                        if (_downloadError != null)
+                            throw _downloadError;
 
                         _installList.Add(localip);
                         
@@ -324,7 +327,7 @@ namespace Melralia.ERPiU.Net
                             string path = Environment.GetFolderPath((Environment.SpecialFolder)info.FolderType);
                             installPath = string.Format(@"{0}\{1}", path, info.Path);
                         }
-                        else if ((info.FolderType > 96 && info.FolderType < 122) || (info.FolderType > 65 && info.FolderType < 90))
+                        else if ((info.FolderType >= 97 && info.FolderType <= 122) || (info.FolderType >= 65 && info.FolderType <= 90))
                         {
                             installPath = string.Format(@"{0}:", (char)info.FolderType);
                         }
@@ -448,7 +451,14 @@ namespace Melralia.ERPiU.Net
                     continue;
                 }
 
-                ZipCompressor.DeCompressFile2(downloadpath);
+                try
+                {
+                    ZipCompressor.DeCompressFile2(downloadpath);
+                }
+                catch
+                {
+                    continue;
+                }
 
                 string filepath = string.Format(@"{0}\{1}.xml", downloadFolder, moduleName);
                 if (!File.Exists(filepath))
@@ -691,6 +701,7 @@ namespace Melralia.ERPiU.Net
 
             string dbType = SettingVariable.Instance.DBTYPE == ERPUDBType.MSSQL ? "SQL" : "ORA";
             string Upgrade_SQLSERVER_200X_FORMAT = dbType + @"_\d{8}_\d{2}_(?<MODULE>\w{2})_\w{1}\.sql";
+            string Upgrade_SQLSERVER_2005_FORMAT = dbType + @"_\d{14}_\d{2}_(?<MODULE>\w{2})_\w{1}\.sql";
 
             foreach (string module in _modules)
             {
@@ -750,12 +761,12 @@ namespace Melralia.ERPiU.Net
                     if (moduleName == "Upgrade")
                     {
                         string filename_ = Path.GetFileNameWithoutExtension(name);
-                        if (filename_.Length != 20)
+                        if (filename_.Length != 20 && filename_.Length != 26)
                         {
                             continue;
                         }
 
-                        Regex fileRegularEx = new Regex(Upgrade_SQLSERVER_200X_FORMAT, RegexOptions.IgnoreCase);
+                        Regex fileRegularEx = new Regex(filename_.Length == 20 ? Upgrade_SQLSERVER_200X_FORMAT : Upgrade_SQLSERVER_2005_FORMAT, RegexOptions.IgnoreCase);
                         Match fileRegularMatch = fileRegularEx.Match(name);
 
                         if (!fileRegularMatch.Success)
@@ -863,13 +874,14 @@ namespace Melralia.ERPiU.Net
         #region WebClient Handlers
 
         /// <summary>
-        /// signal the download thread that the current file is done
+        /// signal the download thread that the current file is done, with its error if it failed
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
         void OnWebClientDownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             DownLoadInfo downloadInfo = (DownLoadInfo)e.UserState;
+            _downloadError = e.Error;
             downloadInfo.EventWaitHandle.Set();
         }
 

@@ -29,14 +29,14 @@ namespace Melralia.ERPiU.Net
             {
                 this._cbMinute.Items.Add(string.Format("{0:00}", i));
             }
-            // The pattern is not anchored: the first "HH:MM" found anywhere in the stored time is
-            // used. An hour outside "00" to "23" matches no item in the list.
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex("(?<HOUR>\\d{2}):(?<MINUTE>\\d{2})");
+            // The pattern is not anchored: the first "H:MM" or "HH:MM" found anywhere in the stored
+            // time is used, the hour padded to two digits as the list holds it.
+            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex("(?<HOUR>\\d{1,2}):(?<MINUTE>\\d{2})");
             System.Text.RegularExpressions.Match m = reg.Match(SettingVariable.Instance.TIME);
             string minute;
             if (m.Success)
             {
-                _cbUpdateHour.SelectedItem = m.Groups["HOUR"].Value;
+                _cbUpdateHour.SelectedItem = m.Groups["HOUR"].Value.PadLeft(2, '0');
                 minute = m.Groups["MINUTE"].Value;
                 // The minute list holds only "00" to "59", so a stored "60" is shown as "00".
                 this._cbMinute.SelectedItem = minute == "60" ? "00" : minute;
@@ -51,6 +51,12 @@ namespace Melralia.ERPiU.Net
                     this._cbUpdateHour.SelectedItem = "02";
                 this._cbMinute.SelectedItem = "00";
             }
+            // An hour or minute that is in no list (such as "25:00") is shown as the default, so
+            // that OK always has a time to store.
+            if (_cbUpdateHour.SelectedItem == null)
+                _cbUpdateHour.SelectedItem = "02";
+            if (_cbMinute.SelectedItem == null)
+                _cbMinute.SelectedItem = "00";
 
             this._ckbschedule.Checked = SettingVariable.Instance.NotUseSchedule;
 

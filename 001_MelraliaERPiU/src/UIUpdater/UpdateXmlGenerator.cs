@@ -101,12 +101,9 @@ namespace Melralia.ERPiU.UIUpdater
 				// The stored stamps are write times, so the write time is compared.
 				string n2 = info.LastWriteTime.ToString("yyyyMMddHHmmss");
 
-				// Only files listed in the previous inventory are logged, so the "Add" branch
-				// below is never reached.
-				if (!dictionary.ContainsKey(info.Name))
-					continue;
-
-				string oldLastWriteTime =  dictionary[info.Name]; //取出以前的时间戳
+				// A file missing from the previous inventory has no stamp and is logged as "Add".
+				string oldLastWriteTime;
+				dictionary.TryGetValue(info.Name, out oldLastWriteTime); //取出以前的时间戳
 				XmlNode eL = doc.CreateNode(XmlNodeType.Element, "Item", "");
 				nodeL.AppendChild(eL);
 				XmlNode nN = doc.CreateNode(XmlNodeType.Element, "Name", "");
@@ -146,8 +143,8 @@ namespace Melralia.ERPiU.UIUpdater
 				using (StreamReader sr = new StreamReader(path, Encoding.UTF8))
 				{
 					// Each line looks like "#name|shared/browser/sub/||yyyyMMddHHmmss|size";
-					// dropping the "#" and splitting on '|' puts the name at [0] and the stamp at
-					// [3].
+					// dropping the "#" and splitting on '|' puts the name at [0], the folder at [1]
+					// and the stamp at [3].
 					while (sr.Peek() > -1)
 					{
 						string p = sr.ReadLine();
@@ -155,9 +152,10 @@ namespace Melralia.ERPiU.UIUpdater
 						string pl = p.Substring(1, p.Length - 1);
 
 						string[] ap = pl.Split(new char[] { '|' });
-						// The key is the bare file name, so identically named files in different
-						// subfolders overwrite each other and the last one read wins.
-						dictionary[ap[0]] = ap[3];
+						// The key is the bare file name and only top-level files are compared, so
+						// files of the same name in subfolders are left out.
+						if (ap[1] == "shared/browser/")
+							dictionary[ap[0]] = ap[3];
 					}
 				}
 				return dictionary;
